@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Dbasic;
@@ -22,22 +23,30 @@ public class ProgramTests {
 	static b4p Run(string folder, Action<b4p> act, Action<Form> onDialog = null) {
 		Environment.CurrentDirectory = folder;
 		string dialog = null;
+		ExceptionDispatchInfo failure = null;
+		bool ran = false;
 		System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
 		timer.Tick += delegate {
 			Form open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is CEnhancedForm));
 			if (open != null) {
-				if (onDialog != null) onDialog(open);
-				else { dialog = DialogText(open); open.Close(); }
+				dialog = DialogText(open);
+				try { if (onDialog == null) open.Close(); else onDialog(open); }
+				catch (Exception e) { failure = ExceptionDispatchInfo.Capture(e); open.Close(); }
 				return;
 			}
 			timer.Stop();
 			b4p program = (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
-			try { act(program); } finally { program.mainForm.Close(); }
+			ran = true;
+			try { if (act != null) act(program); }
+			catch (Exception e) { failure = ExceptionDispatchInfo.Capture(e); }
+			finally { program.mainForm.Close(); }
 		};
 		timer.Start();
 		new b4p(new string[0]);
 		timer.Dispose();
-		Assert.True(dialog == null, dialog);
+		if (failure != null) failure.Throw();
+		Assert.True(dialog == null || onDialog != null, dialog);
+		Assert.True(ran || onDialog != null, "the main form did not run");
 		return (b4p)Thread.GetData(Thread.GetNamedDataSlot("b4p"));
 	}
 
@@ -142,7 +151,7 @@ public class ProgramTests {
 	public void MissingDataFileShowsTheErrorAndNoEndsTheProgram() {
 		string empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 		string text = null;
-		b4p p = Run(empty, program => { }, dialog => {
+		b4p p = Run(empty, null, dialog => {
 			text = DialogText(dialog);
 			dialog.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "No").PerformClick();
 		});

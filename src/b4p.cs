@@ -177,8 +177,8 @@ namespace Dbasic {
                 // handlers return early. The table is not loaded yet, so a lookup here would find
                 // nothing.
                 this.var__main_fromapp=bool.Parse("true");
-                ((ListControl)__main_card1).SelectedIndex=((int)0);
-                ((ListControl)__main_card2).SelectedIndex=((int)0);
+                __main_card1.SelectedIndex=0;
+                __main_card2.SelectedIndex=0;
                 this.var__main_fromapp=bool.Parse("false");
                 // Columns must exist before LoadCSV fills them. The first is the hand text,
                 // followed by numeric columns named "1" to "9", one per opponent count.
@@ -214,8 +214,8 @@ namespace Dbasic {
             var__main_index2 = "";
             
             try {
-                var__main_index=((object)(__main_card1.Items[((ListControl)__main_card1).SelectedIndex])).ToString();
-                var__main_index2=((object)(__main_card2.Items[((ListControl)__main_card2).SelectedIndex])).ToString();
+                var__main_index=__main_card1.Items[__main_card1.SelectedIndex].ToString();
+                var__main_index2=__main_card2.Items[__main_card2.SelectedIndex].ToString();
                 var__main_hand_string=var__main_index+var__main_index2;
                 // A pair adds no suffix ("A"+"A" gives "AA"); two different ranks add "s" or "o",
                 // so ace-king suited gives "AKs". The card handlers keep card1 at or above card2
@@ -240,7 +240,7 @@ namespace Dbasic {
                     // RCompareEqual also counts a cell of "0" as a match for an empty hand string.
                     // The hand string here always has at least two characters, so only exact text
                     // matches succeed.
-                    if (RCompareEqual( (string)__main_hands.GetCell( "Hands", (int)(for_g_counter_0 == "" ? 0d: double.Parse(for_g_counter_0, cul)), true), var__main_hand_string)) {
+                    if (RCompareEqual( __main_hands.GetCell( "Hands", (int)(for_g_counter_0 == "" ? 0d: double.Parse(for_g_counter_0, cul)), true), var__main_hand_string)) {
                         // The view is sorted ascending by the chosen opponents column, so the
                         // strongest hand sits last. Index 168 gives rank 1 and index 0 gives rank
                         // 169.
@@ -248,7 +248,7 @@ namespace Dbasic {
                         // The chance is read from the column named after the opponent count, the
                         // same column the view is sorted on, so rank and chance come from the same
                         // row.
-                        __main_chance.Text=((string)(__main_hands.GetCell( __main_opponents.Value.ToString(cul), (int)(for_g_counter_0 == "" ? 0d: double.Parse(for_g_counter_0, cul)), true) ));
+                        __main_chance.Text=__main_hands.GetCell( __main_opponents.Value.ToString(cul), (int)(for_g_counter_0 == "" ? 0d: double.Parse(for_g_counter_0, cul)), true);
                         // If no row matches, the loop ends without a break and both labels keep
                         // their previous text.
                         break;
@@ -274,11 +274,11 @@ namespace Dbasic {
                 // The lists run A down to 2, so a higher index is a lower rank. If card1 moves
                 // below card2, card2 is moved down with it so card1 never ranks below card2. The
                 // fromapp flag set just above stops card2's handler from reacting to this change.
-                if ((var__main_index == "" ? 0d: double.Parse(var__main_index, cul))>((ListControl)__main_card2).SelectedIndex) {
-                    ((ListControl)__main_card2).SelectedIndex=((int)(var__main_index == "" ? 0d: double.Parse(var__main_index, cul)));
+                if ((var__main_index == "" ? 0d: double.Parse(var__main_index, cul))>__main_card2.SelectedIndex) {
+                    __main_card2.SelectedIndex=((int)(var__main_index == "" ? 0d: double.Parse(var__main_index, cul)));
                 }   else {
                     // Equal indexes mean a pair, which cannot be suited, so the box is cleared.
-                    if (LCompareEqual( var__main_index, (((ListControl)__main_card2).SelectedIndex).ToString(cul))) {
+                    if (LCompareEqual( var__main_index, __main_card2.SelectedIndex.ToString(cul))) {
                         __main_suited.Checked=bool.Parse("false".ToLower(cul));
                     }
                 }
@@ -302,12 +302,12 @@ namespace Dbasic {
                 this.var__main_fromapp=bool.Parse("true");
                 // This mirrors the card1 handler. If card2 moves above card1, card1 is moved up
                 // with it, keeping card1 at least as high as card2.
-                if ((var__main_index == "" ? 0d: double.Parse(var__main_index, cul))<((ListControl)__main_card1).SelectedIndex) {
-                    ((ListControl)__main_card1).SelectedIndex=((int)(var__main_index == "" ? 0d: double.Parse(var__main_index, cul)));
+                if ((var__main_index == "" ? 0d: double.Parse(var__main_index, cul))<__main_card1.SelectedIndex) {
+                    __main_card1.SelectedIndex=((int)(var__main_index == "" ? 0d: double.Parse(var__main_index, cul)));
                 }   else {
                     // A pair cannot be suited, so the box is cleared when both cards have the same
                     // index.
-                    if (LCompareEqual( var__main_index, (((ListControl)__main_card1).SelectedIndex).ToString(cul))) {
+                    if (LCompareEqual( var__main_index, __main_card1.SelectedIndex.ToString(cul))) {
                         __main_suited.Checked=bool.Parse("false".ToLower(cul));
                     }
                 }
@@ -327,7 +327,7 @@ namespace Dbasic {
             try {
                 // Equal indexes mean a pair, so a tick is undone at once. The lookup then uses the
                 // pair string with no suffix.
-                if (((ListControl)__main_card1).SelectedIndex.ToString(cul)==((ListControl)__main_card2).SelectedIndex.ToString(cul)) {
+                if (__main_card1.SelectedIndex.ToString(cul)==__main_card2.SelectedIndex.ToString(cul)) {
                     __main_suited.Checked=bool.Parse("false".ToLower(cul));
                 }
                 __main_lookup();

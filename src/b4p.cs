@@ -172,14 +172,14 @@ namespace Dbasic {
             try {
                 // The minimum is set here, and the maximum of 9 in initialize, so the control's
                 // value always names an existing column.
-                __main_opponents.Minimum=decimal.Parse(((int)1).ToString(), CultureInfo.InvariantCulture);
+                __main_opponents.Minimum=1;
                 // fromapp stays true while the first selections are made, so the selection
                 // handlers return early. The table is not loaded yet, so a lookup here would find
                 // nothing.
-                this.var__main_fromapp=bool.Parse("true");
+                this.var__main_fromapp=true;
                 __main_card1.SelectedIndex=0;
                 __main_card2.SelectedIndex=0;
-                this.var__main_fromapp=bool.Parse("false");
+                this.var__main_fromapp=false;
                 // Columns must exist before LoadCSV fills them. The first is the hand text,
                 // followed by numeric columns named "1" to "9", one per opponent count.
                 __main_hands.AddCol( typeof(string), "Hands", ((int)(50*fixX)), false);
@@ -192,7 +192,7 @@ namespace Dbasic {
                     __main_hands.AddCol( typeof(double), (for_g_counter_0), ((int)(50*fixX)), false);
                 }
                 // The file name is relative, so it resolves against the current working directory.
-                __main_hands.LoadCSV( "Full Starting Hands.csv", ","[0], bool.Parse("true".ToLower(cul)), bool.Parse("false".ToLower(cul)));
+                __main_hands.LoadCSV( "Full Starting Hands.csv", ',', true, false);
                 // The sort must be in place before the first lookup, because rank is taken from
                 // the position in the sorted view.
                 __main_hands.dataTable.DefaultView.Sort=__main_opponents.Value.ToString(cul);
@@ -222,7 +222,7 @@ namespace Dbasic {
                 // in the A..2 list, so the high card always comes first, in the order the Hands
                 // column must use.
                 if ( !(CompareEqual( var__main_index, var__main_index2))) {
-                    if (__main_suited.Checked.ToString(cul).ToLower(cul).ToLower(cul)==("true").ToLower(cul).ToLower(cul)) {
+                    if (__main_suited.Checked) {
                         var__main_hand_string=var__main_hand_string+"s";
                     }  else {
                         var__main_hand_string=var__main_hand_string+"o";
@@ -267,10 +267,10 @@ namespace Dbasic {
             try {
                 // fromapp is true while code sets a combo itself. Returning early stops a cascade
                 // of handlers and stops lookups from running before the table is loaded.
-                if (bool.Parse(var__main_fromapp.ToString().ToLower(cul).ToLower(cul)) ) {
+                if (var__main_fromapp) {
                     return "";
                 }
-                this.var__main_fromapp=bool.Parse("true");
+                this.var__main_fromapp=true;
                 // The lists run A down to 2, so a higher index is a lower rank. If card1 moves
                 // below card2, card2 is moved down with it so card1 never ranks below card2. The
                 // fromapp flag set just above stops card2's handler from reacting to this change.
@@ -279,11 +279,11 @@ namespace Dbasic {
                 }   else {
                     // Equal indexes mean a pair, which cannot be suited, so the box is cleared.
                     if (LCompareEqual( var__main_index, __main_card2.SelectedIndex.ToString(cul))) {
-                        __main_suited.Checked=bool.Parse("false".ToLower(cul));
+                        __main_suited.Checked=false;
                     }
                 }
                 
-                this.var__main_fromapp=bool.Parse("false");
+                this.var__main_fromapp=false;
                 __main_lookup();
                 return "";
             }
@@ -296,10 +296,10 @@ namespace Dbasic {
         
         private string __main_card2_selectionchanged(string var__main_index, string var__main_value) {
             try {
-                if (bool.Parse(var__main_fromapp.ToString().ToLower(cul).ToLower(cul)) ) {
+                if (var__main_fromapp) {
                     return "";
                 }
-                this.var__main_fromapp=bool.Parse("true");
+                this.var__main_fromapp=true;
                 // This mirrors the card1 handler. If card2 moves above card1, card1 is moved up
                 // with it, keeping card1 at least as high as card2.
                 if ((var__main_index == "" ? 0d: double.Parse(var__main_index, cul))<__main_card1.SelectedIndex) {
@@ -308,11 +308,11 @@ namespace Dbasic {
                     // A pair cannot be suited, so the box is cleared when both cards have the same
                     // index.
                     if (LCompareEqual( var__main_index, __main_card1.SelectedIndex.ToString(cul))) {
-                        __main_suited.Checked=bool.Parse("false".ToLower(cul));
+                        __main_suited.Checked=false;
                     }
                 }
                 
-                this.var__main_fromapp=bool.Parse("false");
+                this.var__main_fromapp=false;
                 __main_lookup();
                 return "";
             }
@@ -327,8 +327,8 @@ namespace Dbasic {
             try {
                 // Equal indexes mean a pair, so a tick is undone at once. The lookup then uses the
                 // pair string with no suffix.
-                if (__main_card1.SelectedIndex.ToString(cul)==__main_card2.SelectedIndex.ToString(cul)) {
-                    __main_suited.Checked=bool.Parse("false".ToLower(cul));
+                if (__main_card1.SelectedIndex==__main_card2.SelectedIndex) {
+                    __main_suited.Checked=false;
                 }
                 __main_lookup();
             }
@@ -542,9 +542,9 @@ namespace Dbasic {
             ((Control)__main_opponents).Left = ((int)25);
             ((Control)__main_opponents).Top = ((int)105);
             ((Control)__main_opponents).Width = ((int)40);
-            __main_opponents.Maximum=decimal.Parse(((int)9).ToString(), CultureInfo.InvariantCulture);
+            __main_opponents.Maximum=9;
             // This starting value of 9 selects column "9" for the first sort and lookup.
-            __main_opponents.Value=decimal.Parse(((int)9).ToString(), CultureInfo.InvariantCulture);
+            __main_opponents.Value=9;
             ((Control)__main_opponents).BackColor = Color.FromArgb(-1);
             ((Control)__main_opponents).Enabled = true;
             ((Control)__main_opponents).Visible = true;

@@ -103,14 +103,14 @@ namespace Dbasic {
 		public bool ShowError(Exception ex, string subName){
 			Cursor.Current = Cursors.Default;
 			if (quitFlag) return true;
-			ArrayList ea = new ArrayList();
+			ArrayList pausedTimers = new ArrayList();
 			object o;
 			foreach (DictionaryEntry e in htControls){
 				o = e.Value;
 				if (o is Timer)
 					if (((Timer)o).Enabled) {
 						((Timer)o).Enabled = false;
-						ea.Add(o);
+						pausedTimers.Add(o);
 					}
 			}
 			if (MessageBox.Show("An error occurred on sub " + subName + ".\r\n\r\n" + ex.Message + "\r\nContinue?", "Basic4ppc", MessageBoxButtons.YesNo, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1) == DialogResult.No) {
@@ -120,7 +120,7 @@ namespace Dbasic {
 				if (mainForm != null) mainForm.Close();
 				return true;
 			}
-			foreach (Timer t in ea) t.Enabled = true;
+			foreach (Timer t in pausedTimers) t.Enabled = true;
 			return false;
 		}		
 		public b4p(string[] args){
@@ -208,20 +208,20 @@ namespace Dbasic {
         }
         
         private string __main_lookup() {
-            string var__main_hand_string; string var__main_index; string var__main_index2; string for_g_counter_0; double for_e_index_0; double for_e_start_0; double for_e_end_0;
+            string var__main_hand_string; string var__main_value; string var__main_value2; string for_g_counter_0; double for_e_index_0; double for_e_start_0; double for_e_end_0;
             var__main_hand_string = "";
-            var__main_index = "";
-            var__main_index2 = "";
+            var__main_value = "";
+            var__main_value2 = "";
             
             try {
-                var__main_index=__main_card1.Items[__main_card1.SelectedIndex].ToString();
-                var__main_index2=__main_card2.Items[__main_card2.SelectedIndex].ToString();
-                var__main_hand_string=var__main_index+var__main_index2;
+                var__main_value=__main_card1.Items[__main_card1.SelectedIndex].ToString();
+                var__main_value2=__main_card2.Items[__main_card2.SelectedIndex].ToString();
+                var__main_hand_string=var__main_value+var__main_value2;
                 // A pair adds no suffix ("A"+"A" gives "AA"); two different ranks add "s" or "o",
                 // so ace-king suited gives "AKs". The card handlers keep card1 at or above card2
                 // in the A..2 list, so the high card always comes first, in the order the Hands
                 // column must use.
-                if ( !(CompareEqual( var__main_index, var__main_index2))) {
+                if ( !(CompareEqual( var__main_value, var__main_value2))) {
                     if (__main_suited.Checked) {
                         var__main_hand_string=var__main_hand_string+"s";
                     }  else {

@@ -29,10 +29,8 @@ namespace Dbasic {
 		public string sender = "";
 		public Hashtable htStreams = new Hashtable();
 		private Other Other;
-		private object[] localVars;
 		public string dateFormat, timeFormat, b4pdir;
 		public static String cPPC;
-		Random rnd = new Random();
 		public Thread tdRunning;
         public Exception lastError;
         private string[] var__main_args;
